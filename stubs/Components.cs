@@ -8,9 +8,16 @@ namespace UnityEngine
     /// <summary>Keeps the bools that the scripts set and read.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+
+        internal override Component copy()
+        {
+            var clone = (Animator)base.copy();
+            clone.bools = new Dictionary<string, bool>(bools);
+            return clone;
+        }
     }
 
     /// <summary>Moves its object straight to the destination at its speed; there is no mesh.</summary>

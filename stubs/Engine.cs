@@ -146,7 +146,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public bool CompareTag(string tag) => gameObject.tag == tag;
         public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
-        internal Component copy() => (Component)MemberwiseClone();
+        internal virtual Component copy() => (Component)MemberwiseClone();
     }
 
     public class Behaviour : Component

@@ -9,22 +9,36 @@ using Object = UnityEngine.Object;
 /// <summary>Drives the real scenes of example/ as the start does.</summary>
 static class Game
 {
-	public static void Start(string scene)
+	/// <summary>A new process with these saved prefs, in that scene after its first frame.</summary>
+	public static void Start(string scene, params (string key, int value)[] prefs)
 	{
 		Host.Reset();
+		foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
 		Scenes.Register();
 		Host.Load(scene);
 		Host.Frame();
 	}
 
-	/// <summary>Scene "1" at that level; a shield keeps the player alive unless the test wants otherwise.</summary>
-	public static void Level(int level, int shield = 1000)
+	/// <summary>Scene "1" at that level; the shield keeps the player alive unless a test sets it.</summary>
+	public static void Level(int level, int shield = 1000, params (string key, int value)[] prefs)
 	{
 		GameManager.level_no = level;
 		main_menu.shield_value = shield;
-		Start("1");
+		Start("1", prefs);
 		main_menu.shield_value = 0;
 	}
+
+	/// <summary>Loads scene "1" again at that level, as the end screen's buttons do.</summary>
+	public static void Reload(int level)
+	{
+		GameManager.level_no = level;
+		Application.LoadLevel("1");
+		Host.Frame();
+		Host.Frame();
+	}
+
+	public static InGameGUI Hud => Get<InGameGUI>();
+	public static GameManager Player => GameObject.FindGameObjectWithTag("Player").GetComponent<GameManager>();
 
 	public static T Get<T>() where T : Object => Object.FindObjectsOfType<T>().First();
 

@@ -9,12 +9,7 @@ public class MenuTests
 
 	static void Menu(int levels_unlocked = 1, int coins = 0)
 	{
-		Host.Reset();
-		PlayerPrefs.SetInt("levels_unlocked", levels_unlocked);
-		PlayerPrefs.SetInt("total_coins", coins);
-		Scenes.Register();
-		Host.Load("main_menu");
-		Host.Frame();
+		Game.Start("main_menu", ("levels_unlocked", levels_unlocked), ("total_coins", coins));
 		GameManager.level_no = 0;
 	}
 
@@ -104,10 +99,10 @@ public class MenuTests
 		Assert.True(Game.Logged("PlayOneShot click"));
 		Assert.True(Game.Logged("Play music"));
 
-		Host.Reset();
 		PlayerPrefs.SetString("Music", "yes");
-		Scenes.Register();
-		Host.Load("main_menu");
+		Application.LoadLevel("main_menu");
+		Host.Frame();
+		Host.log.Clear();
 		Host.Frame();
 		Assert.True(GameManager1.isMusicMute);
 		Assert.False(Game.Logged("Play music"));
