@@ -77,6 +77,20 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void A_paratrooper_drops_to_its_spot_and_loses_its_chute()
+	{
+		Game.Level(1);
+		var para = (GameObject)Object.Instantiate(Game.Get<enemy_spawner>().para_trooper_prefab, points("para_trooper_start")[2].position, Quaternion.identity);
+		para.SendMessage("my_spawn_id", 2);
+		var chute = para.GetComponent<enemy_controller>().parashoot;
+		Host.Run(3f);
+		Assert.True(chute.activeSelf);
+		Host.Run(4f);
+		Assert.Equal(new Vector3(-15, 0.09f, 40), para.transform.position);
+		Assert.False(chute.activeSelf);
+	}
+
+	[Fact]
 	public void A_soldier_is_counted_once_whichever_path_kills_it()
 	{
 		Game.Level(1);
