@@ -22,7 +22,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => alive(o);
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         /// <summary>Clones a GameObject with its children and components; references that pointed
         /// at parts of the original point at the clone's parts. Awake runs right away.</summary>
