@@ -40,8 +40,8 @@ namespace UnityEngine
         /// <summary>Back to a new process: no scenes, objects, saved prefs or pending work.</summary>
         public static void Reset()
         {
-            foreach (var g in objects.ToList()) g.destroy_now();
-            scenes.Clear(); invokes.Clear(); routines.Clear(); later.Clear(); log.Clear(); screen.Clear();
+            clear_scene();
+            scenes.Clear(); log.Clear(); screen.Clear();
             PlayerPrefs.DeleteAll();
             Time.time = 0; Time.timeScale = 1;
             loaded_level = -1; pending_level = null; click = null; key = KeyCode.None; quit = false;
@@ -50,10 +50,16 @@ namespace UnityEngine
         /// <summary>Loads a registered scene now.</summary>
         public static void Load(string name) => load(index_of(name));
 
-        static void load(int index)
+        /// <summary>Every object goes, with the work pending on them.</summary>
+        static void clear_scene()
         {
             foreach (var g in objects.ToList()) g.destroy_now();
             invokes.Clear(); routines.Clear(); later.Clear();
+        }
+
+        static void load(int index)
+        {
+            clear_scene();
             loaded_level = index;
             building = true;
             scenes[index].build();
