@@ -25,11 +25,16 @@ while (!Host.quit && (line = Console.ReadLine()) != null)
 			if (!Scenes.Hit(int.Parse(w[1]), w.Length > 2 ? int.Parse(w[2]) : 50)) Console.WriteLine("no live soldier " + w[1]);
 			Host.Frame();
 		}
+		else if (w[0] == "fire")
+		{
+			if (!Scenes.Fire(w[1], int.Parse(w[2]))) Console.WriteLine("no live " + w[1] + " " + w[2]);
+			Host.Frame();
+		}
 		else throw new FormatException();
 	}
 	catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
 	{
-		Console.WriteLine("commands: click X Y | key escape | wait SECONDS | hit N [DAMAGE] | quit");
+		Console.WriteLine("commands: click X Y | key escape | wait SECONDS | hit N [DAMAGE] | fire soldier|heli|humvee N | quit");
 		continue;
 	}
 	show();

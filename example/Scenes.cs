@@ -71,6 +71,10 @@ public static class Scenes
 		var gui = new GameObject("gui") { tag = "ingamegui" };
 		store_layout(gui.AddComponent<store>());
 		hud(gui.AddComponent<InGameGUI>());
+		// A child of the Player, made after the HUD so that its Start reads the rockets that the HUD's Start sets.
+		var launcher = new GameObject("rocket_launcher");
+		launcher.transform.parent = player.transform;
+		launcher.AddComponent<rocket_launcher>().rocket_damage = 150;
 		new GameObject("air_strike_controller") { tag = "air_strike_controller" }.AddComponent<store_item_controller>();
 
 		new GameObject("dest_pos") { tag = "dest_pos" }.AddComponent<dest_positions>().dest_pos = points("spot", 8, i => new Vector3(-35 + 10 * i, 0, 40));
@@ -123,10 +127,28 @@ public static class Scenes
 		return true;
 	}
 
+	/// <summary>The player aims at the nth live soldier, heli or humvee and fires the rocket launcher.</summary>
+	public static bool Fire(string kind, int n)
+	{
+		var targets = live(kind);
+		var launcher = Object.FindObjectsOfType<rocket_launcher>().FirstOrDefault();
+		if (n < 0 || n >= targets.Length || launcher == null) return false;
+		launcher.fire(targets[n]);
+		return true;
+	}
+
+	static GameObject[] live(string kind) => kind switch
+	{
+		"soldier" => GameObject.FindGameObjectsWithTag("enemy_soldier"),
+		"heli" => Object.FindObjectsOfType<heli_controller>().Select(h => h.gameObject).ToArray(),
+		"humvee" => Object.FindObjectsOfType<humvee_controller>().Select(h => h.gameObject).ToArray(),
+		_ => throw new FormatException(),
+	};
+
 	public static string World() =>
-		"world: soldiers " + string.Join(" ", GameObject.FindGameObjectsWithTag("enemy_soldier").Select((s, i) => i + ":" + s.transform.position))
-		+ " | helis " + string.Join(" ", Object.FindObjectsOfType<heli_controller>().Select(h => h.transform.position))
-		+ " | humvees " + string.Join(" ", Object.FindObjectsOfType<humvee_controller>().Select(h => h.transform.position));
+		"world: soldiers " + numbered("soldier") + " | helis " + numbered("heli") + " | humvees " + numbered("humvee");
+
+	static string numbered(string kind) => string.Join(" ", live(kind).Select((g, i) => i + ":" + g.transform.position));
 
 	static void camera()
 	{

@@ -263,7 +263,7 @@ public class LevelTests
 		Assert.Equal("30", Game.Text(hud.shield_labelR));
 		Assert.Equal("2", Game.Text(hud.air_strike_labelR));
 		Assert.Equal("3", Game.Text(hud.medic_pack_lebelR));
-		Assert.Equal("0", Game.Text(hud.missile_labelR));
+		Assert.Equal("1", Game.Text(hud.missile_labelR));
 		Game.Click(hud.pause_btnR);
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Game.Shows("texture pause_bg"));
@@ -409,9 +409,41 @@ public class LevelTests
 		end(10, false);
 		end(12, false);
 		Assert.Equal(0, PlayerPrefs.GetInt("consecutive_fail"));
-		Assert.Equal(0 + 3, PlayerPrefs.GetInt("saved_missiles"));
+		Assert.Equal(5 + 3, PlayerPrefs.GetInt("saved_missiles"));
 		Host.Frame();
 		Assert.True(Game.Shows("texture reward_5"));
+	}
+
+	[Fact]
+	public void Rockets_destroy_a_vehicle_each_0_3_s_apart_bought_ones_are_added_and_what_is_left_is_saved()
+	{
+		Game.Level(4, 1000, ("saved_missiles", 1), ("total_coins", 30));
+		Host.Run(0.5f);
+		Assert.Equal(4, enemy_spawner.max_rockets);
+		Assert.Equal("4", Game.Text(hud.missile_labelR));
+		Assert.True(Scenes.Fire("heli", 0));
+		Assert.Equal(1, GameManager.heli_destroyed);
+		Assert.True(Scenes.Fire("humvee", 0));
+		Assert.Equal(0, GameManager.humvee_destroyed);
+		Host.Run(0.35f);
+		Scenes.Fire("humvee", 0);
+		Assert.Equal(1, GameManager.humvee_destroyed);
+		Host.Frame();
+		Assert.Equal("2", Game.Text(hud.missile_labelR));
+		var shop = Game.Get<store>();
+		Game.Click(hud.medic_pack_btnR);
+		Game.Click(shop.buy_btnR[2]);
+		Game.Click(shop.back_btnR);
+		Assert.Equal("3", Game.Text(hud.missile_labelR));
+		for (int i = 0; i < 2; i++)
+		{
+			Host.Run(0.35f);
+			Scenes.Fire("soldier", 0);
+		}
+		Game.KillSoldiers();
+		Host.Run(4.2f);
+		Assert.True(Game.Shows("texture game_won_bg"));
+		Assert.Equal(1, PlayerPrefs.GetInt("saved_missiles"));
 	}
 
 	[Fact]
