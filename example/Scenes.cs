@@ -192,6 +192,8 @@ public static class Scenes
 		hud.gift_bgR = new Rect(1000, 20, 260, 160);
 		hud.video_btnR = new Rect(1040, 100, 180, 60);
 		hud.close_btnR = new Rect(1220, 20, 40, 40);
+		hud.congradulation_bgR = new Rect(340, 150, 600, 500);
+		hud.back_btnR = new Rect(540, 540, 200, 80);
 		hud.game_won_bgR = hud.game_lost_bgR = new Rect(240, 100, 800, 600);
 		hud.win_label_R = Enumerable.Range(0, 4).Select(i => new Rect(440, 220 + 70 * i, 400, 60)).ToArray();
 		hud.final_buttonsR = Enumerable.Range(0, 3).Select(i => new Rect(340 + 220 * i, 560, 160, 80)).ToArray();

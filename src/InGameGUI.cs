@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Advertisements;
 using System.Collections;
 
 public class InGameGUI : MonoBehaviour
@@ -287,10 +288,18 @@ public class InGameGUI : MonoBehaviour
 			case 2:
 
 				GUI.DrawTexture(new Rect(0,0,1280f,800f),game_end_trans_bg);
+				if(is_gift)
+				{
 				GUI.DrawTexture(gift_bgR,gift_bg);
 				GUI.Label(gift_bgR,"To Get 25 free Coins! Watch This Video",skin.customStyles[16]);
 				if(GUI.Button(video_btnR,"",video_btn))
 				{
+					Advertisement.Show();
+					PlayerPrefs.SetInt("total_coins",PlayerPrefs.GetInt("total_coins") + 25);
+					store_script.get_count_of_items();
+					is_gift = false;
+					cong_screen = true;
+				}
 					if(GUI.Button(close_btnR,"",close_btn))
 					{
 						is_gift = false;
@@ -665,8 +674,8 @@ public class InGameGUI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Rockets bought since Start are sent as the difference from the count read at Start, e.g. 7
-	/// saved against 4 at start sends 3.
+	/// Rockets bought since the last refresh are sent as the difference from the count read then,
+	/// e.g. 7 saved against 4 sends 3.
 	/// </summary>
 	public void refresh_values()
 	{
@@ -677,14 +686,15 @@ public class InGameGUI : MonoBehaviour
 			int counted_rockets = missiles_saved - last_saved_missile_count;
 			print(counted_rockets);
 			rocket_launcher_obj.SendMessage("increase_rockets",counted_rockets);
+			last_saved_missile_count = missiles_saved;
 
 		}
 		else
 		{
-			// When the saved count has not grown, the whole count read at Start is sent.
+			// When the saved count has not grown, no rocket is added.
 			if(rocket_launcher_obj != null)
 			{
-				rocket_launcher_obj.SendMessage("increase_rockets",last_saved_missile_count);
+				rocket_launcher_obj.SendMessage("increase_rockets",0);
 				
 			}
 			
@@ -701,7 +711,11 @@ public class InGameGUI : MonoBehaviour
 		can_fire = true;
 	}
 	
+	/// <summary>
+	/// Offers the free-coins video on the end screen when an ad is ready.
+	/// </summary>
 	public  void check_is_heyzap_avail()
 	{
+		is_gift = Advertisement.IsReady();
 	}
 }

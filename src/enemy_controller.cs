@@ -303,8 +303,11 @@ public class enemy_controller : MonoBehaviour {
             if (is_dead) {
                 return;
             }
-            if (gui_script.Mode != 0)
+            // Out of play the loop only waits, so firing goes on once play resumes.
+            if (gui_script.Mode != 0) {
+                Invoke("Fire", Random.Range(.3f,.5f));
                 return;
+            }
             // Random.Range(3, 5) yields 3 or 4, so a burst lasts 4 or 5 shots.
             if (AllowFire > Random.Range(3, 5)) {
 
@@ -351,9 +354,11 @@ public class enemy_controller : MonoBehaviour {
         }
 
         /// <summary>
-        /// Only flips the animator to running. Update does the moving while TimetoRun is set.
+        /// Flips the animator to running and resumes the agent that StopFireRun stopped. Update
+        /// does the moving while TimetoRun is set.
         /// </summary>
         void ChangePosition() {
+            agent.Resume();
             anim.SetBool("canStandFire", false);
             anim.SetBool("RunAgain", true);
             TimetoRun = true;

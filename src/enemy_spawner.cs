@@ -221,8 +221,8 @@ public class enemy_spawner : MonoBehaviour {
                                             current_wave++; 
  
                                             // Each completed wave adds at most one heli and one
-                                            // humvee.
-                                            if (heli_generated < number_of_helis[level_no]) { 
+                                            // humvee. A level past a table's end has none of them.
+                                            if (level_no < number_of_helis.Length && heli_generated < number_of_helis[level_no]) { 
  
                                                             make_heli(); 
  
@@ -230,7 +230,7 @@ public class enemy_spawner : MonoBehaviour {
  
                                             } 
  
-                                            if (humvee_generated < number_of_humvees[level_no]) { 
+                                            if (level_no < number_of_humvees.Length && humvee_generated < number_of_humvees[level_no]) { 
  
                                                             make_humvee(); 
  
@@ -242,7 +242,7 @@ public class enemy_spawner : MonoBehaviour {
                                             // immediately.
                                             if (current_wave >= max_waves) { 
                                 GameManager.waves_completed = true;
-                                while (humvee_generated < number_of_humvees[level_no]) {
+                                while (level_no < number_of_humvees.Length && humvee_generated < number_of_humvees[level_no]) {
  
                                                                             make_humvee(); 
  
@@ -250,7 +250,7 @@ public class enemy_spawner : MonoBehaviour {
  
                                                             } 
  
-                                                            while (heli_generated < number_of_helis[level_no]) { 
+                                                            while (level_no < number_of_helis.Length && heli_generated < number_of_helis[level_no]) { 
  
                                                             make_heli(); 
  
@@ -317,7 +317,7 @@ public class enemy_spawner : MonoBehaviour {
  
                             humvee_rand_pos = Random.Range(0, max_humvee_start_pos); 
  
-                            if (number_of_humvees[level_no] > 0) { 
+                            if (level_no < number_of_humvees.Length && number_of_humvees[level_no] > 0) { 
  
                                             for (int i = 1; i <= number_of_humvees[level_no]; i++) {
  
@@ -334,7 +334,7 @@ public class enemy_spawner : MonoBehaviour {
             /// </summary>
             public void invoke_heli() { 
             
-            for (int i = 1; i <= number_of_helis[level_no]; i++) {
+            for (int i = 1; level_no < number_of_helis.Length && i <= number_of_helis[level_no]; i++) {
        
                                                             Invoke("make_heli", i * 12); 
        

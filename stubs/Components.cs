@@ -20,11 +20,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Moves its object straight to the destination at its speed; there is no mesh.</summary>
+    /// <summary>Moves its object straight to the destination at its speed; there is no mesh. Stop
+    /// holds it, whatever destination it is given, until Resume.</summary>
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
         Vector3 destination;
+        bool stopped;
         public bool hasPath { get; private set; }
 
         public void SetDestination(Vector3 target)
@@ -34,11 +36,12 @@ namespace UnityEngine
         }
 
         public void ResetPath() => hasPath = false;
-        public void Stop() => hasPath = false;
+        public void Stop() => stopped = true;
+        public void Resume() => stopped = false;
 
         void Update()
         {
-            if (!hasPath) return;
+            if (!hasPath || stopped) return;
             transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
             if (transform.position == destination) hasPath = false;
         }

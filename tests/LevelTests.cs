@@ -55,9 +55,12 @@ public class LevelTests
 		spawner.max_number_of_waves = real.max_number_of_waves;
 		spawner.number_of_humvees = real.number_of_humvees;
 		spawner.number_of_helis = new int[2];
+		spawner.enemy_soldier_prefab = real.enemy_soldier_prefab;
 		Host.Frame();
 		Assert.Equal(3 + 1, enemy_spawner.max_rockets);
 		Assert.True(Game.Logged("problem is with the level number"));
+		Host.Run(0.5f);
+		Assert.True(spawner.waves_completed);
 	}
 
 	[Fact]
@@ -74,6 +77,14 @@ public class LevelTests
 		Assert.Equal(1, GameManager.soldier_killed);
 		Host.Run(4.1f);
 		Assert.Equal(soldiers.Length - 1, Game.Soldiers().Length);
+		var shooters = Game.Soldiers().Where(s => spot(s) is not (1 or 6)).Select(s => s.GetComponent<enemy_controller>()).ToArray();
+		int shots() => shooters.Sum(e => Game.Private<int>(e, "bullet_count"));
+		hud.Mode = 1;
+		Host.Run(5f);
+		hud.Mode = 0;
+		int paused = shots();
+		Host.Run(1f);
+		Assert.True(shots() > paused);
 	}
 
 	[Fact]
@@ -147,17 +158,20 @@ public class LevelTests
 		var pauser = soldiers.First(s => spot(s) is 2 or 3 or 5);
 		var hide_point = GameObject.Find(spot(runner) == 1 ? "Target1" : "Target2").transform.position;
 		var pause_spot = new Vector3(pauser.transform.position.x, 0, 40);
-		bool hid = false, relocated = false, paused = false, pauser_hid = false;
-		for (int i = 0; i < 20 * 60; i++)
+		var runner_spot = new Vector3(runner.transform.position.x, 0, 40);
+		bool hid = false, relocated = false, returned = false, paused = false, pauser_hid = false;
+		for (int i = 0; i < 35 * 60; i++)
 		{
 			Host.Frame();
 			hid |= hider.GetComponent<Animator>().GetBool("CanHide");
 			relocated |= Vector3.Distance(runner.transform.position, hide_point) < 2;
+			returned |= relocated && Vector3.Distance(runner.transform.position, runner_spot) < 2;
 			pauser_hid |= pauser.GetComponent<Animator>().GetBool("CanHide");
 			paused |= Vector3.Distance(pauser.transform.position, pause_spot) < 2 && !pauser.GetComponent<Animator>().GetBool("canStandFire");
 		}
 		Assert.True(hid);
 		Assert.True(relocated);
+		Assert.True(returned);
 		Assert.True(paused);
 		Assert.False(pauser_hid);
 		Assert.True(Vector3.Distance(hider.transform.position, new Vector3(hider.transform.position.x, 0, 40)) < 2);
@@ -339,6 +353,36 @@ public class LevelTests
 		Assert.Equal(2, GameManager.level_no);
 	}
 
+	[Fact]
+	public void A_ready_video_offers_25_coins_on_the_end_screen_and_its_close_hides_it()
+	{
+		Game.Level(1);
+		end(1, false);
+		Host.Run(0.5f);
+		Assert.False(Game.Shows("video_btn"));
+		UnityEngine.Advertisements.Advertisement.Ready = true;
+		try
+		{
+			end(1, false);
+			Host.Run(0.5f);
+			Assert.False(Game.Shows("texture game_lost_bg"));
+			Game.Click(hud.close_btnR);
+			Assert.True(Game.Shows("texture game_lost_bg"));
+			end(2, true);
+			Host.Run(0.5f);
+			Game.Click(hud.video_btnR);
+			Assert.True(Game.Logged("Advertisement.Show"));
+			Assert.Equal(25, PlayerPrefs.GetInt("total_coins"));
+			Assert.True(Game.Shows("You have won 25 Coins"));
+			Game.Click(hud.back_btnR);
+			Assert.True(Game.Shows("texture game_won_bg"));
+		}
+		finally
+		{
+			UnityEngine.Advertisements.Advertisement.Ready = false;
+		}
+	}
+
 	static void end(int level, bool won)
 	{
 		Game.Reload(level);
@@ -433,6 +477,9 @@ public class LevelTests
 		var shop = Game.Get<store>();
 		Game.Click(hud.medic_pack_btnR);
 		Game.Click(shop.buy_btnR[2]);
+		Game.Click(shop.back_btnR);
+		Assert.Equal("3", Game.Text(hud.missile_labelR));
+		Game.Click(hud.medic_pack_btnR);
 		Game.Click(shop.back_btnR);
 		Assert.Equal("3", Game.Text(hud.missile_labelR));
 		for (int i = 0; i < 2; i++)
