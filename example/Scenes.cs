@@ -118,7 +118,7 @@ public static class Scenes
 	/// physics' trigger.</summary>
 	public static bool Hit(int n, int damage)
 	{
-		var soldiers = GameObject.FindGameObjectsWithTag("enemy_soldier");
+		var soldiers = live("soldier");
 		if (n < 0 || n >= soldiers.Length) return false;
 		var bullet = new GameObject("player_bullet") { tag = "Bullet" };
 		bullet.AddComponent<Damage>().Damage = damage;
@@ -139,7 +139,8 @@ public static class Scenes
 
 	static GameObject[] live(string kind) => kind switch
 	{
-		"soldier" => GameObject.FindGameObjectsWithTag("enemy_soldier"),
+		// A dead soldier keeps its tag until it is removed; its collider is off.
+		"soldier" => GameObject.FindGameObjectsWithTag("enemy_soldier").Where(g => g.GetComponent<BoxCollider>().enabled).ToArray(),
 		"heli" => Object.FindObjectsOfType<heli_controller>().Select(h => h.gameObject).ToArray(),
 		"humvee" => Object.FindObjectsOfType<humvee_controller>().Select(h => h.gameObject).ToArray(),
 		_ => throw new FormatException(),

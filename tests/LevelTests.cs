@@ -120,7 +120,6 @@ public class LevelTests
 		for (int i = 0; i < 4; i++) s[1].SendMessage("damage");
 		Assert.Equal(1, GameManager.soldier_killed);
 		s[1].SendMessage("damage");
-		Scenes.Hit(1, 60);
 		all_paths(s[1]);
 		Assert.Equal(2, GameManager.soldier_killed);
 		s[2].SendMessage("explode", s[2].transform.position + new Vector3(0, 0, 15.5f));
