@@ -7,7 +7,7 @@ public class InGameGUI : MonoBehaviour
 	private bool is_game_ended;
 	private bool game_status;
 	private int soldier_killed;
-	private int infantry_units_killed;
+	private int humvee_destroyed;
 	private int heli_destroyed;
 	private int total_coins;
 	private int player_health;
@@ -355,8 +355,8 @@ public class InGameGUI : MonoBehaviour
 						GUI.Label(win_label_R[0],soldier_killed.ToString(),skin.customStyles[4]);
 						GUI.Label(win_label_R[0],(soldier_killed*5).ToString(),skin.customStyles[5]);
 						
-						GUI.Label(win_label_R[1],infantry_units_killed.ToString(),skin.customStyles[4]);
-						GUI.Label(win_label_R[1],(infantry_units_killed*10).ToString(),skin.customStyles[5]);
+						GUI.Label(win_label_R[1],humvee_destroyed.ToString(),skin.customStyles[4]);
+						GUI.Label(win_label_R[1],(humvee_destroyed*10).ToString(),skin.customStyles[5]);
 						
 						
 						GUI.Label(win_label_R[2],heli_destroyed.ToString(),skin.customStyles[4]);
@@ -516,9 +516,9 @@ public class InGameGUI : MonoBehaviour
 							PlayerPrefs.SetInt("reward_value",reward_load);
 							is_show_reward = true;
 							//Medic Pack Give!
-							int rand_number = PlayerPrefs.GetInt("medic_pack_count");
-							rand_number += 3;
-							PlayerPrefs.SetInt("medic_pack_count",rand_number);
+							int medic_packs = PlayerPrefs.GetInt("medic_pack_count");
+							medic_packs += 3;
+							PlayerPrefs.SetInt("medic_pack_count",medic_packs);
 							store_script.get_count_of_items();
 						}
 						else
@@ -557,9 +557,9 @@ public class InGameGUI : MonoBehaviour
 						
 						PlayerPrefs.SetInt("shield_1",0);
 						PlayerPrefs.SetInt("armour_selected",0);
-						int rand_number = PlayerPrefs.GetInt("saved_missiles");
-						rand_number += 3;
-						PlayerPrefs.SetInt("saved_missiles",rand_number);
+						int missiles = PlayerPrefs.GetInt("saved_missiles");
+						missiles += 3;
+						PlayerPrefs.SetInt("saved_missiles",missiles);
 						store_script.get_count_of_items();
 						PlayerPrefs.SetInt("consecutive_fail",0);
 					}
@@ -601,12 +601,12 @@ public class InGameGUI : MonoBehaviour
 	{
 		
 		soldier_killed = GameManager.soldier_killed;
-		infantry_units_killed = GameManager.humvee_destroyed;
+		humvee_destroyed = GameManager.humvee_destroyed;
 		heli_destroyed = GameManager.heli_destroyed;
 		
 		// Each soldier is worth 5 coins, each humvee 10 and each helicopter 15, e.g. 4, 2 and 1
 		// give 20 + 20 + 15 = 55. These weights match the per-row labels on the win screen.
-		total_coins = soldier_killed*5 + infantry_units_killed*10 + heli_destroyed*15;
+		total_coins = soldier_killed*5 + humvee_destroyed*10 + heli_destroyed*15;
 		
 		// Coins and level unlocks are only saved on a win; a loss still shows the computed total
 		// but keeps nothing.

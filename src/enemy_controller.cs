@@ -72,7 +72,7 @@ public class enemy_controller : MonoBehaviour {
             /// Shots fired since the last pause. Fire breaks off the burst once this exceeds 3 or
             /// 4.
             /// </summary>
-            private int AllowFire; 
+            private int burst_shots; 
  
             /// <summary>
             /// Start sets exactly one of Hide, Run and Stay from the spot index.
@@ -309,7 +309,7 @@ public class enemy_controller : MonoBehaviour {
                 return;
             }
             // Random.Range(3, 5) yields 3 or 4, so a burst lasts 4 or 5 shots.
-            if (AllowFire > Random.Range(3, 5)) {
+            if (burst_shots > Random.Range(3, 5)) {
 
 
                 if (Hide)
@@ -348,7 +348,7 @@ public class enemy_controller : MonoBehaviour {
                 }
                 // This needs an AudioSource on the same object.
                 GetComponent<AudioSource>().PlayOneShot(Fire_Sound);
-                AllowFire++;
+                burst_shots++;
             }
             Invoke("Fire", Random.Range(.3f,.5f));
         }
@@ -367,7 +367,7 @@ public class enemy_controller : MonoBehaviour {
 
         IEnumerator StopFireHide() {
             yield return new WaitForSeconds(Random.Range(2, 4));
-            AllowFire = 0;
+            burst_shots = 0;
             anim.SetBool("canStandFire", true);
             anim.SetBool("CanHide", false);
             Fire();
@@ -377,7 +377,7 @@ public class enemy_controller : MonoBehaviour {
         IEnumerator StopFire() { 
  
                             yield return new WaitForSeconds(Random.Range(3, 5));
-                        AllowFire = 0;
+                        burst_shots = 0;
                                             anim.SetBool("canStandFire", true);
 
                                             Fire(); 
@@ -392,7 +392,7 @@ public class enemy_controller : MonoBehaviour {
             void StopFireRun() { 
  
                             agent.Stop(); 
-                AllowFire = 0;
+                burst_shots = 0;
                             anim.SetBool("canStandFire", true);
                             anim.SetBool("RunAgain", false);
 

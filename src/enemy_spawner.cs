@@ -49,7 +49,7 @@ public class enemy_spawner : MonoBehaviour {
  
             public int[] number_of_humvees; 
  
-            private class_of_trans start_pos_script; 
+            private class_of_trans humvee_start_pos; 
  
             private int max_humvee_start_pos; 
  
@@ -116,8 +116,8 @@ public class enemy_spawner : MonoBehaviour {
             // number_of_waves is read without a bounds check, so it must cover level_no.
             max_waves = number_of_waves[level_no];
             current_wave = 0;
-            start_pos_script = GameObject.FindGameObjectWithTag("humvee_spawn_pos").GetComponent<class_of_trans>(); 
-            max_humvee_start_pos = start_pos_script.trasn.Length; 
+            humvee_start_pos = GameObject.FindGameObjectWithTag("humvee_spawn_pos").GetComponent<class_of_trans>(); 
+            max_humvee_start_pos = humvee_start_pos.trasn.Length; 
             // Vehicle spawn points start at a random index and then cycle round-robin.
             humvee_rand_pos = Random.Range(0, max_humvee_start_pos); 
             heli_start_pos = GameObject.FindGameObjectWithTag("heli_spawn_pos").GetComponent<class_of_trans>(); 
@@ -175,19 +175,19 @@ public class enemy_spawner : MonoBehaviour {
                             // One soldier spawns per frame, each at the next start point, wrapping
                             // back to 0 after the last.
                             if (number_to_generate > 0) {
-                                bool b = false;
+                                bool spawn_para_trooper = false;
                                 // From level 12, each spawn has a 1-in-5 chance of being a
                                 // paratrooper: Random.Range(1, 6) gives 1 to 5.
                                 // para_trooper_start_pos.trasn must then be at least as long as
                                 // array_enemy_pos.
                                 if (level_no >= 12 ) {
                                     if(para_trooper_prefab != null && Random.Range(1,6) == 3)
-                                    b = true;
+                                    spawn_para_trooper = true;
                                 }
  
                                 GameObject g;
                                 // if para trooper
-                                if (!b) {
+                                if (!spawn_para_trooper) {
                                     g = (GameObject)Instantiate(enemy_soldier_prefab, start_positions_script.array_enemy_pos[start_rand].position, Quaternion.identity);
                                 }
                                 else {
@@ -273,7 +273,7 @@ public class enemy_spawner : MonoBehaviour {
  
                             if (humvee_prefab != null) { 
  
-                                            GameObject _humvee = (GameObject)Instantiate(humvee_prefab, start_pos_script.trasn[humvee_rand_pos].position, Quaternion.identity); 
+                                            GameObject _humvee = (GameObject)Instantiate(humvee_prefab, humvee_start_pos.trasn[humvee_rand_pos].position, Quaternion.identity); 
  
                                             _humvee.SendMessage("set_spawn_id", humvee_rand_pos); 
  

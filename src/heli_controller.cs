@@ -20,7 +20,7 @@ public class heli_controller : MonoBehaviour {
  
             private int total_health; 
  
-            private Transform temp_target;
+            private Transform destination;
 
             public GameObject air_strike_explosion;
 
@@ -41,7 +41,7 @@ public class heli_controller : MonoBehaviour {
                 rand = my_pos_id;
             }
             
-               temp_target = script.trasn[rand]; 
+               destination = script.trasn[rand]; 
  
                             flying = true; 
  
@@ -53,7 +53,7 @@ public class heli_controller : MonoBehaviour {
  
                             if (flying) { 
  
-                                            Quaternion temp = Quaternion.LookRotation(temp_target.position - transform.position); 
+                                            Quaternion temp = Quaternion.LookRotation(destination.position - transform.position); 
  
                                             // Turning 3% of the way per frame while moving forward
                                             // at 8 units per second makes the flight path curve.
@@ -73,13 +73,13 @@ public class heli_controller : MonoBehaviour {
                                                             Vector3 dir_to_player = (player.position - transform.position).normalized;
 
 
-                                                            float angle_between_player_dir = Vector3.Dot(dir_to_player, transform.forward); 
+                                                            float dot_to_player = Vector3.Dot(dir_to_player, transform.forward); 
  
                                                             // A dot product above 0.95 means the heli faces
                                                             // within about 18 degrees of the player. Clearing
                                                             // need_rotation makes the turn, and the
                                                             // "start_firing" message, happen only once.
-                                                            if (angle_between_player_dir > 0.95f) { 
+                                                            if (dot_to_player > 0.95f) { 
                                                                             transform.LookAt(player.position); 
                                                                             need_rotation = false; 
  
@@ -102,7 +102,7 @@ public class heli_controller : MonoBehaviour {
  
                             if (counter >= 7) { 
  
-                                            float dist = Vector3.Distance(transform.position, temp_target.position); 
+                                            float dist = Vector3.Distance(transform.position, destination.position); 
  
                                             // Arrival counts as within 20 units. It is checked
                                             // every frame once counter reaches 7.

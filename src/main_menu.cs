@@ -513,19 +513,19 @@ public class main_menu : MonoBehaviour {
 			GUI.DrawTexture(new Rect(0,0,1280,800), level_selection_bg);
 
 			// First level number of the selected mission: mission 2 starts at 21. The loop below
-			// advances it in step with i, so button i shows level tmp = 1 + mission*10 + (i-1).
-			int tmp_levels_unlocked = 1 + selected_mission *10;
+			// advances it in step with i, so button i opens level 1 + mission*10 + (i-1).
+			int button_level = 1 + selected_mission *10;
 
 			// Buttons use indices 1..10, so level_btnR needs at least 11 entries; index 0 is not
 			// used here.
 			for(int i = 1;i <=10;i ++)
 			{
-				if(levels_unlocked >= tmp_levels_unlocked)
+				if(levels_unlocked >= button_level)
 				{
 					if(GUI.Button(level_btnR[i], string.Empty, level_btn))
 					{
 						Camera.main.SendMessage("Click");
-						GameManager.level_no = tmp_levels_unlocked;
+						GameManager.level_no = button_level;
 						
 						// Picking a level hands control to the store screen instead of loading
 						// straight away.
@@ -543,7 +543,7 @@ public class main_menu : MonoBehaviour {
 					}
 				}
 				
-				tmp_levels_unlocked++;
+				button_level++;
 			}
 			
 			if(GUI.Button(back_btnR,string.Empty,back_btn))
