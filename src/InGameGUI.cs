@@ -287,7 +287,7 @@ public class InGameGUI : MonoBehaviour
 						break;
 			case 2:
 
-				GUI.DrawTexture(new Rect(0,0,1280f,800f),game_end_trans_bg);
+				GUI.DrawTexture(new Rect(0,0,native_width,native_height),game_end_trans_bg);
 				if(is_gift)
 				{
 				GUI.DrawTexture(gift_bgR,gift_bg);
@@ -308,7 +308,7 @@ public class InGameGUI : MonoBehaviour
 				}
 				else if(cong_screen)
 				{
-					GUI.DrawTexture(new Rect(0,0,1280f,800f),transparent_black);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),transparent_black);
 					GUI.DrawTexture(congradulation_bgR,congradulation_bg);
 					if(GUI.Button(back_btnR,"",back_btn))
 					{
@@ -319,7 +319,7 @@ public class InGameGUI : MonoBehaviour
 				}
 				else if(is_show_reward)
 				{
-					GUI.DrawTexture(new Rect(0,0,1280f,800f),game_end_trans_bg);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),game_end_trans_bg);
 					// reward_selected indexes rewards_bg directly, so that array needs an entry
 					// for each value up to 5.
 					GUI.DrawTexture(rewards_bgR,rewards_bg[reward_selected]);
@@ -348,7 +348,7 @@ public class InGameGUI : MonoBehaviour
 				}
 				else
 				{
-					GUI.DrawTexture(new Rect(0,0,1280f,800f),game_end_trans_bg);
+					GUI.DrawTexture(new Rect(0,0,native_width,native_height),game_end_trans_bg);
 					if(game_status == true)
 					{
 						GUI.DrawTexture(game_won_bgR,game_won_bg);

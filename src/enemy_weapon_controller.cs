@@ -52,8 +52,7 @@ public class enemy_weapon_controller : MonoBehaviour {
            if (has_rocket) {
                 simple_fire_rate = fire_rate;
                 rocket_fire_rate = 3f;
-                int a = Random.Range(0, 2);
-                switch (a) {
+                switch (Random.Range(0, 2)) {
                     case 0:
                         fire_rocket_on = false;
                         fire_rate = simple_fire_rate;
@@ -84,7 +83,7 @@ public class enemy_weapon_controller : MonoBehaviour {
                                                             counter = 0; 
                                                             // Distance is measured from the root vehicle, not
                                                             // from the turret.
-                                                            float dist = Vector3.Distance(player.transform.position, transform.root.gameObject.transform.position);
+                                                            float dist = Vector3.Distance(player.position, transform.root.position);
                                                             if (dist < min_distance) { 
  
                                                                             can_fire = true; 
@@ -176,8 +175,7 @@ public class enemy_weapon_controller : MonoBehaviour {
         public void can_fire_change(int max) {
             if (number_of_fire >= max) { 
                 number_of_fire = 0;
-                int a = Random.Range(0, 2);
-                switch (a) {
+                switch (Random.Range(0, 2)) {
                     case 0:
                         fire_rocket_on = false;
                         fire_rate = simple_fire_rate;

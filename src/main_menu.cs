@@ -280,7 +280,7 @@ public class main_menu : MonoBehaviour {
 		
 		if(!is_level_selection && !is_quit_dia && !is_mission_selection && !is_store_prompt && !is_setting)
 		{
-			GUI.DrawTexture(new Rect(0,0,1280,800), bg);
+			GUI.DrawTexture(new Rect(0,0,native_width,native_height), bg);
 			GUI.DrawTexture(title_R, title);
 			
 			if(GUI.Button(play_btnR,string.Empty,play_btn))
@@ -352,7 +352,7 @@ public class main_menu : MonoBehaviour {
 		
 		if(is_setting)
 		{
-			GUI.DrawTexture(new Rect(0,0,1280,800), bg);
+			GUI.DrawTexture(new Rect(0,0,native_width,native_height), bg);
 			GUI.DrawTexture(settings_bgR, settings_bg);
 			
 			// Each toggle updates the button look, the saved preference and the static
@@ -468,7 +468,7 @@ public class main_menu : MonoBehaviour {
 		
 		if(is_mission_selection)
 		{
-			GUI.DrawTexture(new Rect(0,0,1280,800), mission_selection_bg);
+			GUI.DrawTexture(new Rect(0,0,native_width,native_height), mission_selection_bg);
 			
 			for(int i = 0 ; i < mission_selection_btnR.Length; i++)
 			{
@@ -510,7 +510,7 @@ public class main_menu : MonoBehaviour {
 		
 		if(is_level_selection)
 		{
-			GUI.DrawTexture(new Rect(0,0,1280,800), level_selection_bg);
+			GUI.DrawTexture(new Rect(0,0,native_width,native_height), level_selection_bg);
 
 			// First level number of the selected mission: mission 2 starts at 21. The loop below
 			// advances it in step with i, so button i opens level 1 + mission*10 + (i-1).
@@ -557,7 +557,7 @@ public class main_menu : MonoBehaviour {
 		
 		if(is_shield_selection)
 		{
-			GUI.DrawTexture(new Rect(0,0,1280,800), bg);
+			GUI.DrawTexture(new Rect(0,0,native_width,native_height), bg);
 			
 			for(int i = 0; i < shield_count_array.Length;i++)
 			{
@@ -621,7 +621,7 @@ public class main_menu : MonoBehaviour {
 		
 		if(is_store_prompt)
 		{
-			GUI.DrawTexture(new Rect(0,0,1280,800), bg);
+			GUI.DrawTexture(new Rect(0,0,native_width,native_height), bg);
 			GUI.DrawTexture(store_prompt_bgR, store_propmt_bg);
 			
 			if(GUI.Button(yes_btnR,string.Empty,yes_btn))
